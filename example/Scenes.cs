@@ -267,7 +267,6 @@ public static partial class Game
             consume.TabImage = image;
             consume.TabText = label;
             Add<Text>(item.name + " Count", tab);
-            Fill(consume);
         }
         consumption.maxcosumeUi = Add<Text>("Consumed", canvases[2]);
         Fill(consumption);

@@ -89,7 +89,7 @@ public class CanvasMorpher : MonoBehaviour
         SoundManager.Instance.PlayOnce(SoundManager.Instance.Button);
         // Set before loading so Start in the reloaded scene opens the claiming panel.
         CalledFromAnotherScene = 2;
-        AsynLoadCall("CustomMainMenu");
+        AsynLoadCall("RewardsScene");
     }
 
     public void OpenClaimingCanvas() {

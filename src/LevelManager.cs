@@ -224,6 +224,7 @@ public class LevelManager : MonoBehaviour {
 			SingleFileLevels[i-1].SetActive(true);
 			DisableFPSPopAnimationCameraFix(false);
 			BeepingState(true);
+			UIManager.Instance.Level2Toturial();
 			UIManager.Instance.OPH.ShowObjective(i);
 			UIManager.Instance.MobileControlsBasic.TotalSetActive(true);
 			

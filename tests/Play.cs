@@ -21,6 +21,8 @@ public abstract class Play
         Reward.rewardstogive = 0;
         Time.timeScale = 1;
         SceneHost.errors.Clear();
+        SceneHost.quitRequested = false;
+        Random.source = new Rolls();
         System.Console.SetOut(screen);
         Debug.output = log;
     }
@@ -36,9 +38,24 @@ public abstract class Play
         Game.Launch("Forest");
     }
 
+    // Ends level 5 at once through its stat goal; the completed panel shows 3 s later.
+    protected static void CompleteLevelFive()
+    {
+        Level(5);
+        Do("StatsManager StateBasedCompletion Cannibal_AI(Clone)", "StatsManager StateBasedCompletion Cannibal_AI(Clone)", "StatsManager StateBasedCompletion Cannibal_AI(Clone)", "wait 3.1");
+    }
+
     // Any object of the scene, shown or not.
     protected static GameObject Obj(string name) => SceneHost.Objects.First(o => o.name == name);
     protected static T Get<T>(string name) => Obj(name).GetComponent<T>();
     protected static bool Shown(string name) => GameObject.Find(name) != null;
     protected static string Scene => Application.loadedLevel switch { 0 => "Splash", 1 => "CustomMainMenu", 2 => "UILevelSelection", 3 => "Forest", _ => "RewardsScene" };
+}
+
+// Random rolls in the given order, then the lowest value of each range.
+public class Rolls : System.Random
+{
+    readonly System.Collections.Generic.Queue<int> rolls;
+    public Rolls(params int[] rolls) { this.rolls = new System.Collections.Generic.Queue<int>(rolls); }
+    public override int Next(int minValue, int maxValue) => rolls.Count > 0 ? rolls.Dequeue() : minValue;
 }
