@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test plays the example's scenes from cleared PlayerPrefs and game statics.
-public abstract class Play
+public abstract class Play : System.IDisposable
 {
     protected readonly StringWriter screen = new StringWriter();
     protected readonly StringWriter log = new StringWriter();
@@ -26,6 +26,9 @@ public abstract class Play
         System.Console.SetOut(screen);
         Debug.output = log;
     }
+
+    // No script ran into an error.
+    public void Dispose() => Assert.Empty(SceneHost.errors);
 
     protected static void Do(params string[] commands)
     {
