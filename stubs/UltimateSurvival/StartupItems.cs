@@ -1,4 +1,6 @@
-// Stand-in for the UltimateSurvival kit's startup item loader: queued items go into named containers.
+// Stand-in for the UltimateSurvival kit's startup item loader: queued items go into named containers,
+// each printed as it goes in.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -19,6 +21,7 @@ namespace UltimateSurvival.Debugging
             {
                 if (!Containers.ContainsKey(container)) Containers[container] = new List<string>();
                 for (int i = 0; i < count; i++) Containers[container].Add(item);
+                Console.WriteLine("items: " + count + " " + item + " into " + container);
             }
             queue.Clear();
         }
