@@ -1,6 +1,7 @@
 // The engine's part: starts the time server, builds the game's scenes as their scene files would,
 // runs frames and delivers taps and touches from typed commands (see README).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Net;
@@ -110,7 +111,7 @@ public static partial class Game
     // The active objects with their texts, image fills and what is disabled.
     public static string Screen()
     {
-        var lines = new System.Collections.Generic.List<string>();
+        var lines = new List<string>();
         void Add(Transform t, string indent)
         {
             if (!t.gameObject.activeSelf) return;

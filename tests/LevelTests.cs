@@ -221,7 +221,7 @@ public class LevelTests : Play
         Do("UINController OnPauseClick");
         Assert.True(Shown("gamePaused"));
         Assert.Equal(0, Time.timeScale);
-        Do("UINController OnSteeringControlClick");
+        Do("UINController OnButtonControlClick", "UINController OnSteeringControlClick");
         Assert.Equal(new[] { true, false, true }, new[] { "Buttons", "Steering", "Accelerometer" }.Select(b => Get<Button>(b).interactable));
         Assert.True(GamePlayValues.isSteeringConrtol);
         Do("UINController OnMusicOnClick");
