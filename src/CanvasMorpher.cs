@@ -130,7 +130,7 @@ public class CanvasMorpher : MonoBehaviour
 
             Debug.Log("ao.pregress    " + ao.progress);
             float progress = Mathf.Clamp01(ao.progress / .9f);
-            LoadingBar.fillAmount = ao.progress;
+            LoadingBar.fillAmount = progress;
             // While activation is held, Unity stops load progress at 0.9, so this branch fills the
             // bar and releases the scene switch.
             if(ao.progress == 0.9f) {

@@ -174,10 +174,10 @@ public class DailyReward : MonoBehaviour
         request.CachePolicy = new System.Net.Cache.RequestCachePolicy(System.Net.Cache.RequestCacheLevel.NoCacheNoStore);
         try
         {
-            var response = (HttpWebResponse)request.GetResponse();
+            using var response = (HttpWebResponse)request.GetResponse();
             if (response.StatusCode == HttpStatusCode.OK)
             {
-                var stream = new System.IO.StreamReader(response.GetResponseStream());
+                using var stream = new System.IO.StreamReader(response.GetResponseStream());
                 string html = stream.ReadToEnd();//<timestamp time=\"1395772696469995\" delay=\"1395772696469995\"/>
                 // The lookbehind captures the value of the time attribute. An empty match makes
                 // Convert.ToInt64 throw, which lands in the catch.
@@ -192,7 +192,7 @@ public class DailyReward : MonoBehaviour
 
             }
             else
-                return true;
+                return false;
         }
         catch (Exception)
         {

@@ -214,6 +214,10 @@ public class Reward : MonoBehaviour
             return;
         }
         MasterList = LoadListFromMemory();
+        // A saved texture is only a reference of the run that saved it, so each item takes its
+        // texture again from the reward lists by name.
+        foreach (RewardItems RI in MasterList)
+            RI.tex = EpicItems.Concat(RareItems).Concat(UnCommonItem).Concat(CommonItem).Where(r => r.name == RI.name).Select(r => r.tex).FirstOrDefault();
     }
 
     public static void SaveListToMemory(List<RewardItems> ListToSave)
@@ -253,9 +257,9 @@ public class Reward : MonoBehaviour
 
     public void ClearAllData()
     {
-        // Removes only the saved key. The in-memory MasterList is untouched and is written back on
-        // quit.
+        // The in-memory MasterList is emptied too, or quitting would write it back.
         PlayerPrefs.DeleteKey("MasterList");
+        MasterList.Clear();
     }
     public void SceneChanged()
     {

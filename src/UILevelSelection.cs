@@ -111,7 +111,7 @@ public class UILevelSelection : MonoBehaviour {
 			
 			Debug.Log("ao.pregress    "+ao.progress);
 			float 	progress = Mathf.Clamp01(ao.progress/.9f);
-			LoadingBar.fillAmount =ao.progress;
+			LoadingBar.fillAmount =progress;
 			if (ao.progress == 0.9f)
 			{
 				LoadingBar.fillAmount =1;

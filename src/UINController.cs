@@ -45,7 +45,7 @@ public class UINController : MonoBehaviour {
 			// to 1.
 			Time.timeScale = 0;
 			scoreValue = PlayerPrefs.GetInt ("PlayerTotalCash");
-			if (isCompleted)
+			if (isPaused)
                 pausedScoreText.text = scoreValue.ToString ();
 			gamePaused.SetActive(true);
         } else if (GamePlayValues.islevelCompleted && !isMessageShown)
@@ -280,7 +280,7 @@ public class UINController : MonoBehaviour {
         {
             Debug.Log("ao.pregress    " + ao.progress);
             float progress = Mathf.Clamp01(ao.progress / 0.9f);
-            LoadingBar.fillAmount = ao.progress;
+            LoadingBar.fillAmount = progress;
             if (ao.progress == 0.9f)
             {
                 LoadingBar.fillAmount = 1;

@@ -217,9 +217,11 @@ public class LevelTests : Play
     public void PauseResumeSettingsAndMenu()
     {
         PlayerPrefs.SetInt("Completed5days", 1);
+        PlayerPrefs.SetInt("PlayerTotalCash", 500);
         Level(5);
         Do("UINController OnPauseClick");
         Assert.True(Shown("gamePaused"));
+        Assert.Equal("500", Get<Text>("pausedScoreText").text);
         Assert.Equal(0, Time.timeScale);
         Do("UINController OnButtonControlClick", "UINController OnSteeringControlClick");
         Assert.Equal(new[] { true, false, true }, new[] { "Buttons", "Steering", "Accelerometer" }.Select(b => Get<Button>(b).interactable));

@@ -115,13 +115,15 @@ public class RewardTests : Play
         CanvasMorpher.CalledFromAnotherScene = 2;
         Game.Launch("RewardsScene");
         Do("Reward AddToMasterList Apple Apple");
-        Assert.Equal("{\"SavedListFile\":[{\"name\":\"Apple\",\"tex\":\"Apple\"}]}", PlayerPrefs.GetString("MasterList"));
+        Assert.Matches("^{\"SavedListFile\":\\[{\"name\":\"Apple\",\"tex\":{\"instanceID\":\\d+}}\\]}$", PlayerPrefs.GetString("MasterList"));
+        // As saved by an earlier run, whose texture IDs this run never gave out.
+        PlayerPrefs.SetString("MasterList", "{\"SavedListFile\":[{\"name\":\"Apple\",\"tex\":{\"instanceID\":41872}}]}");
         Game.Launch("RewardsScene");
-        Assert.Equal("Apple", Reward.MasterList.Single().tex.name);
+        Assert.Same(Get<Reward>("Reward").CommonItem[1].tex, Reward.MasterList.Single().tex);
         Do("Reward ClearAllData");
         Assert.Equal("", PlayerPrefs.GetString("MasterList"));
         Do("quit");
-        Assert.Contains("Apple", PlayerPrefs.GetString("MasterList"));
+        Assert.DoesNotContain("Apple", PlayerPrefs.GetString("MasterList"));
     }
 
     [Fact]

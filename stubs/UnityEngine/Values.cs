@@ -88,16 +88,30 @@ namespace UnityEngine
 
     public static class JsonUtility
     {
-        static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, Converters = { new TextureName() } };
+        static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, Converters = { new InstanceID() } };
 
         public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
         public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
 
-        // A texture is written by its name.
-        class TextureName : JsonConverter<Texture>
+        // As in Unity, a texture is written as its instance ID, which names it only in the run that
+        // gave it out: an ID of another run is read as no texture.
+        class InstanceID : JsonConverter<Texture>
         {
-            public override Texture Read(ref Utf8JsonReader reader, Type type, JsonSerializerOptions o) => new Texture { name = reader.GetString() };
-            public override void Write(Utf8JsonWriter writer, Texture value, JsonSerializerOptions o) => writer.WriteStringValue(value.name);
+            static readonly List<Texture> given = new List<Texture>();
+
+            public override Texture Read(ref Utf8JsonReader reader, Type type, JsonSerializerOptions o)
+            {
+                int id = JsonSerializer.Deserialize<Dictionary<string, int>>(ref reader)["instanceID"];
+                return id > 0 && id <= given.Count ? given[id - 1] : null;
+            }
+
+            public override void Write(Utf8JsonWriter writer, Texture value, JsonSerializerOptions o)
+            {
+                if (!given.Contains(value)) given.Add(value);
+                writer.WriteStartObject();
+                writer.WriteNumber("instanceID", given.IndexOf(value) + 1);
+                writer.WriteEndObject();
+            }
         }
     }
 }
