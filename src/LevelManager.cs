@@ -74,7 +74,7 @@ public class LevelManager : MonoBehaviour {
 		CheckRateUs ();
 		
 		GoogleAnalyticsV4.getInstance().LogScreen("Gameplay Level " + CurrentLevel + " Complete Screen");
-		GoogleAnalyticsV4.getInstance().LogEvent("Level Progression", "Level " + CurrentLevel + " Successful", "Level " + CurrentLevel + " Successful", (long) 0);
+		GoogleAnalyticsV4.getInstance().LogEvent("Level Progression", "Level " + CurrentLevel + " Successful", "Level " + CurrentLevel + " Successful", 0);
 		StartCoroutine("Completed");
 
 	}
@@ -151,7 +151,7 @@ public class LevelManager : MonoBehaviour {
 		SoundManager.Instance.PlayOnce(SoundManager.Instance.Failed);
 		CheckRateUs ();
 		GoogleAnalyticsV4.getInstance().LogScreen("Gameplay Level " + CurrentLevel + " Failed Screen");
-		GoogleAnalyticsV4.getInstance().LogEvent("Level Progression", "Level " + CurrentLevel + " Failed", "Level " + CurrentLevel + " Failed", (long) 0);
+		GoogleAnalyticsV4.getInstance().LogEvent("Level Progression", "Level " + CurrentLevel + " Failed", "Level " + CurrentLevel + " Failed", 0);
 		StartCoroutine("Failed");
 
 
@@ -175,7 +175,7 @@ public class LevelManager : MonoBehaviour {
 		SetPlayerPosition(CurrentLevel);
 		SetLevel(CurrentLevel);
 		GoogleAnalyticsV4.getInstance().LogScreen("Gameplay Level " + CurrentLevel + " Screen");
-		GoogleAnalyticsV4.getInstance().LogEvent("Level Progression", "Level " + CurrentLevel + " Started", "Level " + CurrentLevel + " Started", (long) 0);
+		GoogleAnalyticsV4.getInstance().LogEvent("Level Progression", "Level " + CurrentLevel + " Started", "Level " + CurrentLevel + " Started", 0);
 
 		
 	}
