@@ -57,9 +57,7 @@ public class CameraHandler : MonoBehaviour {
 			// CameraIndex counts cameras already handed out, so the current camera is the one
 			// before it. Calling this before GiveNextClusterCamera has run once gives index -1 and
 			// throws.
-			int temp = CameraIndex - 1;
-			Camera tempCamera = CameraCluster[temp];
-			return tempCamera;
+			return CameraCluster[CameraIndex - 1];
 		}
 		public Camera GiveNextClusterCamera()
 		{

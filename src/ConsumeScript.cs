@@ -43,7 +43,7 @@ public class ConsumeScript : MonoBehaviour
                      // so this must run before the counter increments.
                      PlayerPrefs.SetString("Element" + ConsumptionManager.cosumenumber, TabText.text);
                      ConsumptionManager.cosumenumber++;
-                    Amount.text = PlayerPrefs.GetInt(PlayerPrefKey, 0).ToString() + "";
+                    Amount.text = PlayerPrefs.GetInt(PlayerPrefKey, 0).ToString();
                 }
             
         }

@@ -233,8 +233,7 @@ public class Reward : MonoBehaviour
     public static List<RewardItems> LoadListFromMemory()
     {
 
-        SavedList loadData = new SavedList();
-        loadData = JsonUtility.FromJson<SavedList>(PlayerPrefs.GetString("MasterList"));
+        SavedList loadData = JsonUtility.FromJson<SavedList>(PlayerPrefs.GetString("MasterList"));
         return loadData.SavedListFile;
 
     }

@@ -117,7 +117,7 @@ public class UIManager : MonoBehaviour
     {
         MobileControlsBasic.TotalSetActive(false);
         MobileControlsBasic.MobileControlsPanelTurnOn(false);
-        yield return new WaitUntil(() => { bool checker = true; return MobileMovemntSymbol == checker; });     
+        yield return new WaitUntil(() => MobileMovemntSymbol);     
         MobileControlsBasic.SimpleCrossHair.GetComponent<UnityEngine.UI.Image>().enabled = true;
         MobileControlsBasic.MobileControlsPanelTurnOn(true);
         MobileControlsBasic.PlayerMovementArea.GetComponent<UnityEngine.UI.Image>().enabled = true;
@@ -127,13 +127,13 @@ public class UIManager : MonoBehaviour
         GiveToturialPanel("Move");
         // CameraMovementSymbol is set two seconds after the first Jump press, or when the player
         // reaches the MoveToturial trigger.
-        yield return new WaitUntil(() => { bool checker = true; return CameraMovementSymbol == checker; });
+        yield return new WaitUntil(() => CameraMovementSymbol);
         MobileControlsBasic.PlayerMovementArea.transform.GetChild(1).gameObject.SetActive(false);
         MobileControlsBasic.JumpButton.transform.GetChild(1).gameObject.SetActive(false);
         MobileControlsBasic.CameraMovementArea.GetComponent<UnityEngine.UI.Image>().enabled = true;
         MobileControlsBasic.CameraMovementArea.transform.GetChild(1).gameObject.SetActive(true);
         GiveToturialPanel("Look");
-        yield return new WaitUntil(() => { bool checker = true; return CameraMovementDone == checker; });
+        yield return new WaitUntil(() => CameraMovementDone);
         // After looking around is done, it waits a further 5 seconds before showing the meter
         // bars.
         yield return new WaitForSeconds(5.0f);
@@ -149,16 +149,16 @@ public class UIManager : MonoBehaviour
         MobileControlsBasic.InteractButton.transform.GetChild(1).gameObject.SetActive(true);
 
         // ObjectPicked is set by pressing Interact while toturialMode is on.
-        yield return new WaitUntil(() => { bool checker = true; return ObjectPicked == checker; });
+        yield return new WaitUntil(() => ObjectPicked);
         MobileControlsBasic.InteractButton.transform.GetChild(1).gameObject.SetActive(false);
         MetersPointer.SetActive(false);
         Debug.Log("Object Picked in Cororutine");
         MobileControlsBasic.InventoryOpenButton.SetActive(true);
         MobileControlsBasic.InventoryOpenButton.transform.GetChild(1).gameObject.SetActive(true);
-        yield return new WaitUntil(() => { bool checker = true; return InventoryOpened == checker; });
+        yield return new WaitUntil(() => InventoryOpened);
         MobileControlsBasic.InventoryOpenButton.transform.GetChild(1).gameObject.SetActive(false);
         GiveToturialPanel("MeatConsumePanel");
-        yield return new WaitUntil(() => { bool checker = true; return InventoryClosed == checker; });
+        yield return new WaitUntil(() => InventoryClosed);
         Debug.Log("InventoryClosedCalled in coroutine");
         GiveToturialPanel("ActivateBeconPanel");
         // Final step: the beacon spawns and the coroutine ends; reaching it completes the level.
@@ -262,11 +262,11 @@ public class UIManager : MonoBehaviour
     {
         if (!onceaxe)
         {
-            yield return new WaitUntil(() => { bool checker = true; return PickedAxe == checker; });
+            yield return new WaitUntil(() => PickedAxe);
 
             // InventoryOpenLevel2 is set by the Open Inventory button outside tutorial mode, once
             // the hatchet is found.
-            yield return new WaitUntil(() => { bool checker = true; return InventoryOpenLevel2 == checker; });
+            yield return new WaitUntil(() => InventoryOpenLevel2);
 
             onceaxe = true;
 
