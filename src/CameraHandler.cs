@@ -118,7 +118,7 @@ public class CameraHandler : MonoBehaviour {
 
 	public void LoadToturialCutSceneCameras()
 	{
-		CurrentLevel = PlayerPrefs.GetInt("levelNumber", 1);
+		CurrentLevel = PlayerPrefs.GetInt(PlayerCarInfo.levelNumber, 1);
 		// levelNumber is 1-based and indexes LevelBasedTotalCluster directly. Level 1 uses element
 		// 0, and a stored level past the array length throws.
 		LevelBasedTotalCluster[CurrentLevel-1].SetActive(true);

@@ -171,7 +171,7 @@ public class LevelManager : MonoBehaviour {
 		SoundManager.Instance.PlayLooped (SoundManager.Instance.Gameplay);
 		Time.timeScale = 1;
 		LevelCompletionOnGameObjectCount = false;
-		CurrentLevel = PlayerPrefs.GetInt("levelNumber",1);
+		CurrentLevel = PlayerPrefs.GetInt(PlayerCarInfo.levelNumber,1);
 		SetPlayerPosition(CurrentLevel);
 		SetLevel(CurrentLevel);
 		GoogleAnalyticsV4.getInstance().LogScreen("Gameplay Level " + CurrentLevel + " Screen");

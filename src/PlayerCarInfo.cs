@@ -6,6 +6,5 @@ using UnityEngine;
 public class PlayerCarInfo {
 
 	public static string unlockedLevels = "unlockedLevels";
-	// LevelManager and CameraHandler read this key by its literal.
 	public static string levelNumber = "levelNumber";
 }
